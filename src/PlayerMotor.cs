@@ -63,6 +63,7 @@ public class PlayerMotor : MonoBehaviour
         rb = GetComponent<Rigidbody>(); // Initialize Rigidbody
         col = GetComponent<CapsuleCollider>(); // Initialize col Collider
         originalHeight = col.height; // Store original height
+        targetHeight = originalHeight;
 
         Cursor.lockState = CursorLockMode.Locked;
         Cursor.visible = false;
