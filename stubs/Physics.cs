@@ -44,7 +44,7 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center;
+        internal Vector3 center;
         public Vector3 extents;
 
         internal Vector3 min => center - extents;
@@ -90,19 +90,17 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
 
-        internal override Vector3 Offset => center;
+        internal override Vector3 Offset => Vector3.zero;
         internal override Vector3 Extents => size / 2;
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
 
-        internal override Vector3 Offset => center;
+        internal override Vector3 Offset => Vector3.zero;
         internal override Vector3 Extents => new Vector3(radius, radius, radius);
     }
 
