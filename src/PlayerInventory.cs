@@ -118,6 +118,7 @@ public class PlayerInventory : MonoBehaviour
                 if (currentlyReloading)
                 {
                     StopCoroutine(reloadCoroutines[selectedItem]);
+                    reloadingStatus[selectedItem] = false;
                     currentlyReloading = false;
                     isReloading = false; 
                 }

@@ -101,6 +101,8 @@ public class GunTests
         // The pistol's reload would have refilled the selected gun after 2 s.
         Play.Steps("2");
         Assert.Equal(4, Item("Shotgun").Ammo);
+        // Back on the pistol, nothing is reloading.
+        Assert.DoesNotContain("RELOADING", Play.Steps("", "Alpha1"));
     }
 
     [Fact]
