@@ -203,7 +203,8 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            Collider[] colliders = Engine.Live<Collider>().ToArray();
+            Collider[] colliders = Engine.Live<Collider>();
+            Collider[] fixedColliders = colliders.Where(c => c.GetComponent<Rigidbody>() == null).ToArray();
             Dictionary<Collider, Vector3> moves = new Dictionary<Collider, Vector3>();
             foreach (Rigidbody body in Engine.Live<Rigidbody>())
             {
@@ -222,7 +223,7 @@ namespace UnityEngine
                 Vector3 start = body.transform.position;
                 body.transform.position = start + body.velocity * Time.fixedDeltaTime;
                 Collider[] own = colliders.Where(c => c.gameObject == body.gameObject).ToArray();
-                foreach (Collider other in colliders.Where(c => c.GetComponent<Rigidbody>() == null))
+                foreach (Collider other in fixedColliders)
                 {
                     foreach (Collider collider in own)
                     {
