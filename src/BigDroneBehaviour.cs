@@ -130,14 +130,19 @@ public class BigDroneBehaviour : MonoBehaviour
 
     private void TryToFireProjectile()
     {
-        // Each slot is checked on its own, so after a long pause every overdue slot fires in the
-        // same frame.
+        // Each burst is timed from its first shot, so after a long pause the drone fires one
+        // burst, not every overdue shot.
         if (distance <= firingRange && Time.time > nextFireTime)
         {
             Debug.Log("Fired");
             FireProjectile();
             // Every slot repeats every 8 s, keeping the 0.2 s spacing between burst shots.
-            nextFireTime += 8f;
+            nextFireTime = Time.time + 8f;
+            nextFireTime2 = Time.time + 0.2f;
+            nextFireTime3 = Time.time + 0.4f;
+            nextFireTime4 = Time.time + 0.6f;
+            nextFireTime5 = Time.time + 0.8f;
+            nextFireTime6 = Time.time + 1f;
         }
         if (distance <= firingRange && Time.time > nextFireTime2)
         {

@@ -98,7 +98,11 @@ public class FlyingEnemyAI : MonoBehaviour
         {
             Debug.Log("Fired");
             FireProjectile();
-            nextFireTime += 5f;
+            // Each burst is timed from its first shot, so a drone woken late fires one burst, not
+            // every overdue shot.
+            nextFireTime = Time.time + 5f;
+            nextFireTime2 = Time.time + 0.5f;
+            nextFireTime3 = Time.time + 1f;
         }
         if (Vector3.Distance(transform.position, player.position) <= firingRange && Time.time > nextFireTime2)
         {

@@ -13,6 +13,9 @@ public class EnemyTests
         string output = Play.Steps("2.5").Replace("\r", "");
         Assert.Contains("Fired\nPlayer health component found.\nFired2\nPlayer health component found.\nFired3", output);
         Assert.Contains("scene=2", output);
+
+        // Woken long after the start, it fires one shot, not every overdue one.
+        Assert.Equal(1, Play.Lines(Play.Run(1, "", "30", "S 2.2", "0.3"), "Fired"));
     }
 
     [Fact]
@@ -52,6 +55,8 @@ public class EnemyTests
         // Past endPoint, 40 m from where each started.
         Play.Steps("0.5");
         Assert.Equal(0, Play.Count("Drone Projectile"));
+
+        Assert.Equal(1, Play.Lines(Play.Run(1, "", "30", "W 4", "0.3"), "Fired"));
     }
 
     [Fact]
