@@ -39,7 +39,7 @@ public class rotateGun: MonoBehaviour
         {
             CheckForHighlights();
         }
-        else
+        else if (grappling.IsGrappling())
         {
             ClearLastHighlight(); // Clear highlight if the player is grappling
         }
@@ -182,7 +182,7 @@ public class rotateGun: MonoBehaviour
         {
             // Stored before the swap; if the key already exists, the first saved set is kept so a
             // highlight is never saved as the original.
-            originalMaterials[renderer] = renderer.materials;
+            originalMaterials[renderer] = renderer.sharedMaterials;
         }
 
         // Apply the highlight material to the new object

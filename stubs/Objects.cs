@@ -204,6 +204,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material[] materials = new Material[0];
+        public Material[] sharedMaterials => materials;
     }
 
     public class LineRenderer : Renderer

@@ -28,6 +28,12 @@ public class GrappleTests
         Play.Steps("");
         Assert.Null(Play.Get<SpringJoint>("Player"));
         Assert.Equal(1.75f * last.z, Play.Get<Rigidbody>("Player").velocity.z, 2);
+
+        // Aimed straight at it, it stays highlighted and is grappled as such.
+        Play.Run(1, "", "look 0 22", "");
+        target = Play.Get<Renderer>("Grapple Point");
+        Assert.Same(Play.Get<rotateGun>("Grapple Gun").highlightMaterial, target.materials[0]);
+        Assert.Contains("Grapple to highlighted object", Play.Steps("Mouse1"));
     }
 
     [Fact]
