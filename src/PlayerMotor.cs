@@ -294,8 +294,9 @@ public class PlayerMotor : MonoBehaviour
         }
         else
         {
-            dashDirection = cameraTransform.TransformDirection(inputDirection).normalized;
+            dashDirection = cameraTransform.TransformDirection(inputDirection);
             dashDirection.y = 0;  // Keep the dash horizontal
+            dashDirection = dashDirection.normalized;
         }
 
         // The dash holds this velocity for dashDuration, 0.3s.
@@ -340,6 +341,11 @@ public class PlayerMotor : MonoBehaviour
             isGroundSlamming = false;
 
             rb.AddForce(Vector3.up * bounceForce, ForceMode.Impulse);
+        }
+        // Landing on the other ground layers ends the slam without a bounce.
+        else if (isGroundSlamming && ((groundLayer | newground | bigObject) & (1 << collision.gameObject.layer)) != 0)
+        {
+            isGroundSlamming = false;
         }
     }
 }

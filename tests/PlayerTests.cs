@@ -93,6 +93,11 @@ public class PlayerTests
         Play.Steps("", "LeftControl", "2");
         Assert.Equal(20, Play.Position("Player").y, 1);
         Assert.True(Body.velocity.y <= 0);
+
+        // Landing there ends the slam, so the next one starts.
+        Scenes.Objects["Player"].transform.position = new Vector3(0, 40, 0);
+        Play.Steps("", "LeftControl");
+        Assert.Equal(-50, Body.velocity.y, 2);
     }
 
     [Fact]
@@ -114,6 +119,10 @@ public class PlayerTests
         }
         Assert.True(before > 10, "the dash carries in the air");
         Assert.InRange(after, 0.1f * before, 0.2f * before);
+
+        // Looking down, a dash along the input is still at 40 across the ground.
+        Play.Steps("look 0 -1000", "W LeftShift");
+        Assert.Equal(40, new Vector3(Body.velocity.x, 0, Body.velocity.z).magnitude, 2);
     }
 
     [Fact]
