@@ -150,7 +150,7 @@ public class GrappleGun : MonoBehaviour
         {
             // Reuses rotateGun's hit from its latest Update; when scripts run in a different
             // order, this can be one frame old.
-            grapplePoint = rotateGun.dipped.point; // Cursor-based point
+            grapplePoint = rotateGun.cameraHit.point; // Cursor-based point
             hitTransform = null; // No specific object to attach to
             hitTarget = true;
             Debug.Log("Grapple to camera raycast object at: " + grapplePoint);

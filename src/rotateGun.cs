@@ -17,7 +17,7 @@ public class rotateGun: MonoBehaviour
     public LayerMask bigObject;  
     public bool activeHighlight;
     public bool cursorOverObject; 
-    public RaycastHit dipped;
+    public RaycastHit cameraHit;
     public float rayLength = 100f;
     
     public LayerMask BigEnemy;
@@ -75,14 +75,14 @@ public class rotateGun: MonoBehaviour
         if (grappleHit && (hitInfo.distance < bigObjectHitInfo.distance || !bigObjectHit))
         {
             cursorOverObject = true;
-            dipped = hitInfo;  // Store the raycast result
-            CheckHitObject(dipped.collider);  // Apply highlight if hit object is new
+            cameraHit = hitInfo;  // Store the raycast result
+            CheckHitObject(cameraHit.collider);  // Apply highlight if hit object is new
         }
         else if (bigObjectHit)
         {
             cursorOverObject = true;
-            dipped = bigObjectHitInfo;  // Prioritize the big object hit
-            CheckHitObject(dipped.collider);  // Apply highlight if hit object is new
+            cameraHit = bigObjectHitInfo;  // Prioritize the big object hit
+            CheckHitObject(cameraHit.collider);  // Apply highlight if hit object is new
         }
         else
         {
@@ -100,12 +100,12 @@ public class rotateGun: MonoBehaviour
     void CheckForHighlights()
     {
         // Capsule end point, maxHighlightDistance along the camera's forward.
-        Vector3 rayOrigin = mainCamera.transform.position + mainCamera.transform.forward * maxHighlightDistance;
+        Vector3 capsuleEnd = mainCamera.transform.position + mainCamera.transform.forward * maxHighlightDistance;
 
         // Collect the colliders in a capsule along the camera's forward direction up to maxHighlightDistance
         Collider[] hits = Physics.OverlapCapsule(
             mainCamera.transform.position,
-            rayOrigin,
+            capsuleEnd,
             detectionRadius,
             whatIsGrappleable | BigEnemy | smallEnemy
         );
