@@ -177,9 +177,9 @@ public class PlayerMotor : MonoBehaviour
     public void CapSpeed()
     {
         // The magnitude includes vertical velocity, so falling speed counts toward the cap.
-        float horizontalSpeed = rb.velocity.magnitude;
+        float currentSpeed = rb.velocity.magnitude;
 
-        if (horizontalSpeed > targetSpeed)
+        if (currentSpeed > targetSpeed)
         {
             if (!isSpeedCapped)
             {
@@ -192,7 +192,7 @@ public class PlayerMotor : MonoBehaviour
             float t = Time.time > speedCapEndTime ? 1 : (Time.time - (speedCapEndTime - speedCapDuration)) / speedCapLerpDuration;
             t = Mathf.Clamp01(t);
 
-            float lerpedSpeed = Mathf.Lerp(horizontalSpeed, targetSpeed, t);
+            float lerpedSpeed = Mathf.Lerp(currentSpeed, targetSpeed, t);
 
             rb.velocity = rb.velocity.normalized * lerpedSpeed;
 
