@@ -189,8 +189,6 @@ public class BigDroneBehaviour : MonoBehaviour
     public void OnDeath()
     {
         Debug.Log("ded");
-        // spawnPosition is computed and then not used.
-        Vector3 spawnPosition = transform.position + Vector3.up * spawnHeight;
         Destroy(gameObject);
     }
 

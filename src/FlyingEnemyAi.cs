@@ -134,7 +134,6 @@ public class FlyingEnemyAI : MonoBehaviour
     public void OnDeath()
     {
         Debug.Log("ded");
-        Vector3 spawnPosition = transform.position + Vector3.up * spawnHeight;
         Destroy(gameObject);
     }
 
