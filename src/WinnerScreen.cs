@@ -14,12 +14,12 @@ public class WinnerScreen : MonoBehaviour
     {
         // Depends on build order: play again is two scenes before this one, and the menu is three
         // before.
-        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + -2);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 2);
     }
 
     public void Menu()
     {
-        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + -3);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 3);
     }
 
     public void Quit()
